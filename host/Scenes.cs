@@ -79,6 +79,7 @@ public static class Scenes
         clouds.cloud = Engine.Prefab(Make("cloud", 0, 0, "cloud"));
         clouds.cloud.AddComponent<Animator>();
         clouds.cloud.AddComponent<Rigidbody2D>();
+        clouds.cloud.AddComponent<cloud>();
     }
 
     static GameObject GangsterPrefab()
