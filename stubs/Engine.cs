@@ -88,7 +88,7 @@ namespace UnityEngine
                 }
             }
             Physics();
-            objects.RemoveAll(o => !o.prefab && !o.inScene);
+            objects.RemoveAll(o => !o.inScene);
             Input.down.Clear();
             Input.up.Clear();
             if (pendingScene != null)
