@@ -222,7 +222,7 @@ public static class Scenes
         return fighter;
     }
 
-    /// <summary>A block box in front of the hit box, off until the move turns it on.</summary>
+    /// <summary>A block box in front of the hit box; the fighter's Start turns it off until a move needs it.</summary>
     static BoxCollider2D Block(GameObject fighter, string tag)
     {
         GameObject block = Make("block", 1.1f, 0, null, fighter);

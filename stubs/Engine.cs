@@ -166,11 +166,12 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    if (Overlap(a, b, false))
+                    bool met = Overlap(a, b, out bool still);
+                    if (still)
                     {
                         now.Add((a, b));
                     }
-                    if (!touching.Contains((a, b)) && Overlap(a, b, true))
+                    if (met && !touching.Contains((a, b)))
                     {
                         Message(a.gameObject, b);
                         Message(b.gameObject, a);
@@ -188,14 +189,11 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Whether the boxes overlap at the end of this step, or (swept) at any moment of it.</summary>
-        static bool Overlap(BoxCollider2D a, BoxCollider2D b, bool swept)
+        /// <summary>Whether the boxes overlap at some moment of this step; still, whether they do at its end.</summary>
+        static bool Overlap(BoxCollider2D a, BoxCollider2D b, out bool still)
         {
             Vector2 move = Moved(b) - Moved(a), gap = b.centre - a.centre, reach = (a.worldSize + b.worldSize) * 0.5f;
-            if (!swept)
-            {
-                return Math.Abs(gap.x) < reach.x && Math.Abs(gap.y) < reach.y;
-            }
+            still = Math.Abs(gap.x) < reach.x && Math.Abs(gap.y) < reach.y;
             float from = 0, to = 1;
             return Axis(gap.x - move.x, move.x, reach.x, ref from, ref to) && Axis(gap.y - move.y, move.y, reach.y, ref from, ref to);
         }
