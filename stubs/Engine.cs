@@ -167,7 +167,7 @@ namespace UnityEngine
                         continue;
                     }
                     bool met = Overlap(a, b, out bool still);
-                    if (still)
+                    if (still && met)
                     {
                         now.Add((a, b));
                     }
@@ -204,7 +204,10 @@ namespace UnityEngine
             return body == null ? new Vector2(0, 0) : body.velocity * Time.deltaTime;
         }
 
-        /// <summary>Narrows from..to to the moments t when the gap start + t * move lies within -reach..reach.</summary>
+        /// <summary>
+        /// Narrows from..to to the moments t when the gap start + t * move lies within -reach..reach;
+        /// a touch of no length (one shot exactly a box ahead of the next, give or take rounding) is no meeting.
+        /// </summary>
         static bool Axis(float start, float move, float reach, ref float from, ref float to)
         {
             if (move == 0)
@@ -214,7 +217,7 @@ namespace UnityEngine
             float t1 = (-reach - start) / move, t2 = (reach - start) / move;
             from = Math.Max(from, Math.Min(t1, t2));
             to = Math.Min(to, Math.Max(t1, t2));
-            return from < to;
+            return to - from > 1e-4f;
         }
     }
 

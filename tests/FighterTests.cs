@@ -36,7 +36,7 @@ public class FighterTests
         Assert.Equal((49, 19), (fm.P2HP, mobster.ammo));
         Do("P1move2");
         Assert.Equal(10, Spawned("bullet", 1.2));
-        Assert.Equal(9, mobster.ammo);
+        Assert.Equal((39, 9), (fm.P2HP, mobster.ammo));
         Do("P1move2");
         Assert.Equal(0, Spawned("bullet", 1));
         Do("P1move5", "wait 1.1");
