@@ -107,6 +107,12 @@ public class FighterTests
         Assert.True(cowboy.whipEf.forceMagnitude < push);
         Do("-P1move4", "wait 0.1");
         Assert.False(cowboy.whipBox.enabled);
+
+        // Player 2 faces left, so its move1 and move3 are swapped: P2move3 fires, P2move1 blocks.
+        fm = Fight(1, 4);
+        Do("P2move3", "wait 1.2", "P2move1");
+        Assert.Equal(49, fm.P1HP);
+        Assert.True(Find<Cowboy>().blockBox.enabled);
     }
 
     [Fact]
