@@ -130,7 +130,7 @@ public class Gangster : MonoBehaviour
         // Realtime waits ignore Time.timeScale, so slowing or pausing the game does not stall the
         // shot.
         yield return new WaitForSecondsRealtime(0.4f); //waits 0.4 seconds for the bullet
-        GameObject BT1 = Instantiate(bullet1, shootPoint.position, Quaternion.identity) as GameObject; //instantiates the bullet
+        GameObject BT1 = Instantiate(bullet1, shootPoint.position, Quaternion.identity); //instantiates the bullet
         BT1.GetComponent<BulletType1>().player = Player; //sets is so the bullet doesnt hit the person who fired it
         BT1.GetComponent<BulletType1>().speed = 40; //sets its speed
         // Spread is symmetric and grows with focus. At focus 3, the range is -3 to 3.
@@ -160,7 +160,7 @@ public class Gangster : MonoBehaviour
         canAct = false; //sets them to not be able to act, they will be able to act after time is up
         anim.Play("Gangster(1,2)",0); //runs the animation for action 2
         yield return new WaitForSecondsRealtime(0.5f); //waits 0.5 seconds to spawn bullet
-        GameObject BT1 = Instantiate(bullet1, shootPoint.position, Quaternion.identity) as GameObject; //instantiates the bullet
+        GameObject BT1 = Instantiate(bullet1, shootPoint.position, Quaternion.identity); //instantiates the bullet
         BT1.GetComponent<BulletType1>().player = Player; //sets is so the bullet doesnt hit the person who fired it
         BT1.GetComponent<BulletType1>().speed = 30; //sets its speed
         // The first two rounds spread 1 wider than focus on each side. At focus 2, the range is -3
@@ -171,7 +171,7 @@ public class Gangster : MonoBehaviour
         BT1.GetComponent<BulletType1>().damage = 1; //sets the damage of the bullet
         ammo -= 1; //takes from the amount of ammo the character has
         yield return new WaitForSecondsRealtime(0.075f); //waits 0.075 seconds to spawn bullet
-        GameObject BT2 = Instantiate(bullet1, shootPoint.position, Quaternion.identity) as GameObject; //instantiates the bullet
+        GameObject BT2 = Instantiate(bullet1, shootPoint.position, Quaternion.identity); //instantiates the bullet
         BT2.GetComponent<BulletType1>().player = Player; //sets is so the bullet doesnt hit the person who fired it
         BT2.GetComponent<BulletType1>().speed = 30; //sets its speed
         BT2.GetComponent<BulletType1>().rangeMax = 1 + focus; //sets the spread of the bullet
@@ -180,7 +180,7 @@ public class Gangster : MonoBehaviour
         BT2.GetComponent<BulletType1>().damage = 1; //sets the damage of the bullet
         ammo -= 1; //takes from the amount of ammo the character has
         yield return new WaitForSecondsRealtime(0.075f); //waits 0.075 seconds to spawn bullet
-        GameObject BT3 = Instantiate(bullet1, shootPoint.position, Quaternion.identity) as GameObject; //instantiates the bullet
+        GameObject BT3 = Instantiate(bullet1, shootPoint.position, Quaternion.identity); //instantiates the bullet
         BT3.GetComponent<BulletType1>().player = Player; //sets is so the bullet doesnt hit the person who fired it
         BT3.GetComponent<BulletType1>().speed = 30; //sets its speed
         // The third round ignores focus and always spreads from -1 to 1.
@@ -250,7 +250,7 @@ public class Gangster : MonoBehaviour
             // 0 to 2 gives all 6.
             if (i < 8-focus) //if they have enough focus
             {
-                GameObject BT3 = Instantiate(bullet2, shootPoint2.position, Quaternion.identity) as GameObject; //instantiates the bullet
+                GameObject BT3 = Instantiate(bullet2, shootPoint2.position, Quaternion.identity); //instantiates the bullet
                 BT3.GetComponent<BulletType1>().player = Player; //sets is so the bullet doesnt hit the person who fired it
                 BT3.GetComponent<BulletType1>().speed = 12; //sets its speed
                 // The spread range is lopsided, from -1 to 2, and ignores focus.

@@ -118,7 +118,7 @@ public class Mobster : MonoBehaviour {
         canAct = false; //sets them to not be able to act, they will be able to act after time is up
         anim.Play("Mobster(2,1)", 0); //runs the animation for action 1
         yield return new WaitForSecondsRealtime(0.4f); //waits 0.4 seconds for the bullet
-        GameObject BT1 = Instantiate(bullet1, shootPoint.position, Quaternion.identity) as GameObject; //instantiates the bullet
+        GameObject BT1 = Instantiate(bullet1, shootPoint.position, Quaternion.identity); //instantiates the bullet
         BT1.GetComponent<BulletType1>().player = Player; //sets is so the bullet doesnt hit the person who fired it
         BT1.GetComponent<BulletType1>().speed = 35; //sets its speed
         // The spread is fixed from 0 to 2 and ignores focus.
@@ -143,7 +143,7 @@ public class Mobster : MonoBehaviour {
         yield return new WaitForSecondsRealtime(0.5f); //waits 0.5 seconds to spawn bullet
         for (int i = 0; i < 10; i++) //the for loop, it spawns 10 bullets but waits 0.03 seconds between them
         {
-            GameObject BT1 = Instantiate(bullet1, shootPoint.position, Quaternion.identity) as GameObject; //instantiates the bullet
+            GameObject BT1 = Instantiate(bullet1, shootPoint.position, Quaternion.identity); //instantiates the bullet
             BT1.GetComponent<BulletType1>().player = Player; //sets is so the bullet doesnt hit the person who fired it
             BT1.GetComponent<BulletType1>().speed = 18; //sets its speed
             // Spread widens with focus and leans upward. At focus 2, the range is -4 to 5.
@@ -225,7 +225,7 @@ public class Mobster : MonoBehaviour {
         yield return new WaitForSecondsRealtime(2f);
         // The sniper lock clears when the shot spawns, not when the marker appears.
         ready = false;
-        GameObject BT2 = Instantiate(bullet2, shootPoint2.position, Quaternion.identity) as GameObject; //Instantiate the bullet
+        GameObject BT2 = Instantiate(bullet2, shootPoint2.position, Quaternion.identity); //Instantiate the bullet
         BT2.GetComponent<BulletType1>().player = Player; //sets is so the bullet doesnt hit the person who fired it
         BT2.GetComponent<BulletType1>().speed = 45; //sets its speed
         // Focus is read 2s after the trigger, not when it was pressed. Integer halving: at focus

@@ -87,7 +87,7 @@ public class Ninja : MonoBehaviour {
         yield return new WaitForSecondsRealtime(0.05f); //waits 0.05 seconds before spawning bullet
         // The slash is a BulletType1 prefab, so it hurts opponents under the "bullet" tag. Its
         // spread is focus-symmetric, like the Gangster's.
-        GameObject BT1 = Instantiate(bullet2, shootPoint.position, Quaternion.identity) as GameObject; //spawns the bullet
+        GameObject BT1 = Instantiate(bullet2, shootPoint.position, Quaternion.identity); //spawns the bullet
         BT1.GetComponent<BulletType1>().player = Player; //sets is so the bullet doesnt hit the person who fired it
         BT1.GetComponent<BulletType1>().speed = 25; //sets its speed
         BT1.GetComponent<BulletType1>().rangeMax = 0 + focus; //sets the spread of the bullet
@@ -110,7 +110,7 @@ public class Ninja : MonoBehaviour {
         canAct = false; //sets them to not be able to act, they will be able to act after time is up
         anim.Play("ninjamove2", 0); //runs the animation for action 2
         yield return new WaitForSecondsRealtime(0.2f); //waits 0.2 seconds for the bullet to spawn
-        GameObject BT2 = Instantiate(bullet1, shootPoint.position, Quaternion.identity) as GameObject; //spawns the bullet
+        GameObject BT2 = Instantiate(bullet1, shootPoint.position, Quaternion.identity); //spawns the bullet
         BT2.GetComponent<BulletType2>().player = Player; //sets is so the bullet doesnt hit the person who fired it and provents same player from hitting eachother with the same blade
         // Focus 0 gives speed 30. The clamp caps focus at 5, which gives 20, so the speed never
         // reaches 0 or below.
@@ -155,7 +155,7 @@ public class Ninja : MonoBehaviour {
         breath.Play();
         yield return new WaitForSecondsRealtime(0.1f); //waits 0.1 seconds for the bullet to spawn
         // The gust spawns at the fighter's own position, not at the shoot point.
-        GameObject BT3 = Instantiate(bullet3, transform.position, Quaternion.identity) as GameObject; //instantiates bullet, in this case its a gust against the oponent hence forcing them to wait
+        GameObject BT3 = Instantiate(bullet3, transform.position, Quaternion.identity); //instantiates bullet, in this case its a gust against the oponent hence forcing them to wait
         // Focus 0 gives drag 6 and focus 5 gives 1. Because the clamp keeps focus between 0 and 5,
         // drag never goes below 1.
         BT3.GetComponent<AreaEffector2D>().drag = 6 - focus; //the more focus the lower the drag of the gust
