@@ -31,7 +31,7 @@ public class BulletType1 : MonoBehaviour
         }
         // The lifetime coroutine starts here, so every bullet self-destructs even if it never hits
         // anything.
-        StartCoroutine(function());
+        StartCoroutine(lifetime());
     }
 
     // Update is called once per frame
@@ -95,7 +95,7 @@ public class BulletType1 : MonoBehaviour
         }
     }
 
-    IEnumerator function()
+    IEnumerator lifetime()
     {
         // 100 ticks of 0.05 s of real time gives about 5 s of life, unaffected by timeScale.
         for (int i = 0; i < 100; i++)

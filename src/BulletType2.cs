@@ -25,7 +25,7 @@ public class BulletType2 : MonoBehaviour
         {
             Rb.velocity = new Vector3(speed * (-1), 0);
         }
-        StartCoroutine(function());
+        StartCoroutine(lifetime());
     }
 
     // Update is called once per frame
@@ -74,7 +74,7 @@ public class BulletType2 : MonoBehaviour
         }
     }
 
-    IEnumerator function()
+    IEnumerator lifetime()
     {
         // 500 ticks of 0.01 s of real time gives roughly 5 s, though ticks cannot be shorter than
         // a frame.
