@@ -112,12 +112,7 @@ namespace UnityEngine
         public string state;
         public System.Collections.Generic.Dictionary<string, int> integers = new System.Collections.Generic.Dictionary<string, int>();
 
-        public void Play(string stateName)
-        {
-            state = stateName;
-        }
-
-        public void Play(string stateName, int layer)
+        public void Play(string stateName, int layer = -1)
         {
             state = stateName;
         }
